@@ -1,0 +1,1 @@
+public enum AchievementStatus { LOCK, UNLOCK }

@@ -1,0 +1,1 @@
+public enum SONG_PLAY_COST { None, Free, Diamonds, Video }
