@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game from a fresh engine stand-in, through the example's scenes.</summary>
+static class Play
+{
+	static readonly Dictionary<RemoteCfg.Key, string> defaults = new(RemoteCfg.values);
+
+	public static void Fresh()
+	{
+		Host.Reset();
+		RemoteCfg.values = new(defaults);
+		Configuration.admin = false;
+		SongList.paySongID = "";
+		UnlockPushSong.songid = null;
+		AppStore.AnswerPaidForTests(false);
+		AdNetwork.bannerShown = false;
+		AdNetwork.interstitials = 0;
+		AndroidPermissionsManager.granted.Clear();
+		AndroidPermissionsManager.nextAnswer = new PermissionResult { permissionGranted = true };
+		AndroidPermissionsManager.openedSettings = 0;
+		UTNotifications.Manager.Instance.scheduled.Clear();
+		NativeShare.lastShare = null;
+		Random.InitState(1);
+		Scenes.Setup();
+	}
+
+	public static void Home()
+	{
+		Fresh();
+		Host.LoadScene("Home");
+		Host.Frame();
+	}
+
+	public static void Game()
+	{
+		Fresh();
+		Host.LoadScene("GamePlay");
+		Host.Frame();
+	}
+
+	/// <summary>What the ball-and-tiles play would do at a run's end: its outcome, then the continue or results screen.</summary>
+	public static void EndRun(int score, int diamond, int stars, bool failed)
+	{
+		var c = GameController.controller;
+		(c.score, c.diamond, c.stars) = (score, diamond, stars);
+		UIController.ui.gameui.SetActive(false);
+		(failed ? UIController.ui.continueui : UIController.ui.gameover).SetActive(true);
+	}
+
+	public static bool Shown(string path) => Program.Buttons().ContainsKey(path);
+
+	public static void Click(string path)
+	{
+		Assert.True(Host.Click(Program.Buttons()[path]), path);
+		Host.Frame();
+	}
+
+	public static Text Text(string path) => GameObject.FindObjectOfType<Canvas>().transform.Find(path).GetComponent<Text>();
+}
