@@ -54,7 +54,7 @@ public class GameCompletedUI : MonoBehaviour
 
     /// <summary>
     /// Cleared by Share so that hiding and re-showing the screen around the screenshot does not run
-    /// the result pass again. Nothing shown here sets it back to true.
+    /// the result pass again. Replay sets it back to true for the next run.
     /// </summary>
     bool effect = true;
 
@@ -333,9 +333,10 @@ public class GameCompletedUI : MonoBehaviour
                     minSp = path;
                 }
             }
-            // minSp stays null if the current song is the only one in the list. The lookup then
-            // runs with a null key.
-            nextSong = RemoteFilesData.instance.songList[minSp];
+            // minSp stays null if the current song is the only one in the list; nextSong then
+            // stays null and the offer is hidden below.
+            if (minSp != null)
+                nextSong = RemoteFilesData.instance.songList[minSp];
         }
 
         if (nextSong != null)
@@ -672,6 +673,7 @@ public class GameCompletedUI : MonoBehaviour
         // Counts replays from this screen. The next OnEnable uses it for the retry total, and it
         // is sent to analytics.
         retry++;
+        effect = true;
         SoundManager.instance.PlayGameButton();
         GameController.controller.GamePrepare();
         AnalyticHelper.Song(SONG_STATUS.song_start, Spawner.s.song, 0, retry, SONG_PLAY_COST.Free);

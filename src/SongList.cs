@@ -418,14 +418,14 @@ public class SongList : MonoBehaviour
 	{
 		string songid = source.GetComponent<SongItem> ().songID;
 		CoreData.instance.SetOpenSong (songid, price, true);
-		// The locked row is replaced in place by a fresh OPEN row; the dictionary still holds the
-		// destroyed source until the next rebuild.
+		// The locked row is replaced in place by a fresh OPEN row, which the dictionary keeps.
 		GameObject item = Instantiate (openedItem);
 		item.GetComponent<SongItem> ().SetSong (SONGTYPE.OPEN, RemoteFilesData.instance.songList [songid]);
 		item.SetActive (true);
 		item.transform.SetParent (openedItem.transform.parent, false);
 		item.transform.localPosition = source.localPosition;
 		Destroy (source.gameObject);
+		items [songid] = item;
 	}
 
 	public void OpenSongByID (string songId)
