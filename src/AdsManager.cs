@@ -48,8 +48,10 @@ public class AdsManager : MonoBehaviour
                 break;
             case VIDEOREWARD.GETDIAMOND:
                 TopBar.instance.UpdateDiamond(Configuration.instance.diamondsVideoBonus, Income_Type.VIDEO_REWARD);
-                if (VideoDiamondBtn.instance != null)
-                    VideoDiamondBtn.instance.IncreaseDiamondsVideoBonus();
+                // instance is the button that woke last: the Shop's one is gone once the Shop closes.
+                VideoDiamondBtn button = VideoDiamondBtn.instance != null ? VideoDiamondBtn.instance : FindObjectOfType<VideoDiamondBtn>();
+                if (button != null)
+                    button.IncreaseDiamondsVideoBonus();
                 break;
         }
     }

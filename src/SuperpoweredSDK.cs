@@ -304,7 +304,7 @@ public class SuperpoweredSDK : MonoBehaviour
 		SetVolume (destination);
 
 		if (resetPosition) { //더이상 재생하지 않는 경우는 초기화.
-			instance.SetPosition (0, false);
+			instance.SetPosition (0, true);
 		}
 	}
 

@@ -10,6 +10,7 @@ public class ResultsTests
 	// Shows the results with Random seeded so the song offer (true) or the ball offer is tried first.
 	static void Show(int have, int score, int diamond, int stars, bool song)
 	{
+		Host.Frame();
 		CoreData.instance.SetDiamonds(have);
 		UIController.ui.gameover.SetActive(false);
 		for (int s = 1; ; s++)
