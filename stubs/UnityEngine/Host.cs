@@ -82,7 +82,6 @@ public static class Host
 	public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
 	public static void Quit() { foreach (var m in mbs.ToArray()) if (m.on) m.Call("OnApplicationQuit"); }
-	public static void Pause(bool paused) { foreach (var m in mbs.ToArray()) if (m.on) m.Call("OnApplicationPause", paused); }
 
 	public static void Reset()
 	{

@@ -112,10 +112,10 @@ public static class Application
 	internal static void Defaults()
 	{
 		platform = RuntimePlatform.LinuxPlayer;
-		(productName, identifier) = ("Music Ball", "com.example.musicball");
+		(productName, identifier) = ("Music Game", "com.example.musicgame");
 		streamingAssetsPath = (dataPath = AppContext.BaseDirectory.TrimEnd('/')) + "/Resources";
-		persistentDataPath = Directory.CreateDirectory(Path.GetTempPath() + "musicball/persistent").FullName;
-		temporaryCachePath = Directory.CreateDirectory(Path.GetTempPath() + "musicball/cache").FullName;
+		persistentDataPath = Directory.CreateDirectory(Path.GetTempPath() + "musicgame/persistent").FullName;
+		temporaryCachePath = Directory.CreateDirectory(Path.GetTempPath() + "musicgame/cache").FullName;
 	}
 }
 
