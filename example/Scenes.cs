@@ -222,78 +222,49 @@ public static class Scenes
 		ui.gameover = res.gameObject;
 	}
 
+	/// <summary>Registers a popup prefab: its root holds the popup's script, then fill adds its parts, then its closing button.</summary>
+	static void Popup<T>(string name, System.Action<T> fill, string close = "Close") where T : MonoBehaviour
+	{
+		Host.RegisterPrefab(name, () =>
+		{
+			var popup = Go(name).AddComponent<T>();
+			fill(popup);
+			Btn(popup.transform, close, popup, close);
+			return popup.gameObject;
+		});
+	}
+
 	static void Prefabs()
 	{
-		Host.RegisterPrefab("Shop", () =>
+		Popup<Shop>("Shop", shop =>
 		{
-			var shop = Go("Shop").AddComponent<Shop>();
 			shop.needMoreText = Label(shop.transform, "NeedMore", "", false);
 			var video = Add<VideoDiamondBtn>(shop.transform, "Video");
 			video.type = VideoDiamondBtn.Type.FreeVideo;
 			video.diamondBonusText = Label(video.transform, "Text");
 			Host.Wire(video.gameObject.AddComponent<Button>(), video, "ShowAds_Click");
-			Btn(shop.transform, "Close", shop, "Close");
-			return shop.gameObject;
 		});
-		Host.RegisterPrefab("Tips", () =>
+		Popup<Tips>("Tips", tips => tips.styles = Enumerable.Range(0, 3).Select(i => Label(tips.transform, "Style" + i, "Tip " + i).gameObject).ToArray());
+		Popup<DevInfo>("DevInfo", dev => dev.info = Label(dev.transform, "Info"));
+		Popup<DailyGift>("DailyGift", gift => gift.rewardText = Label(gift.transform, "Reward"), "Claim");
+		Popup<RateUs>("RateUs", rate => Label(rate.transform, "Text", "Enjoying the game? Rate us!"));
+		Popup<BoardManager>("LeaderBoard", board =>
 		{
-			var tips = Go("Tips").AddComponent<Tips>();
-			tips.styles = Enumerable.Range(0, 3).Select(i => Label(tips.transform, "Style" + i, "Tip " + i).gameObject).ToArray();
-			Btn(tips.transform, "Close", tips, "Close");
-			return tips.gameObject;
-		});
-		Host.RegisterPrefab("DevInfo", () =>
-		{
-			var dev = Go("DevInfo").AddComponent<DevInfo>();
-			dev.info = Label(dev.transform, "Info");
-			Btn(dev.transform, "Close", dev, "Close");
-			return dev.gameObject;
-		});
-		Host.RegisterPrefab("DailyGift", () =>
-		{
-			var gift = Go("DailyGift").AddComponent<DailyGift>();
-			gift.rewardText = Label(gift.transform, "Reward");
-			Btn(gift.transform, "Claim", gift, "Claim");
-			return gift.gameObject;
-		});
-		Host.RegisterPrefab("RateUs", () =>
-		{
-			var rate = Go("RateUs").AddComponent<RateUs>();
-			Label(rate.transform, "Text", "Enjoying the game? Rate us!");
-			Btn(rate.transform, "Close", rate, "Close");
-			return rate.gameObject;
-		});
-		Host.RegisterPrefab("LeaderBoard", () =>
-		{
-			var board = Go("LeaderBoard").AddComponent<BoardManager>();
 			board.boardText = Label(board.transform, "Board");
 			board.scoreText = Label(board.transform, "Score");
-			Btn(board.transform, "Close", board, "Close");
-			return board.gameObject;
 		});
-		Host.RegisterPrefab("UnlockPushSong", () =>
+		Popup<UnlockPushSong>("UnlockPushSong", push => push.songName = Label(push.transform, "SongName"));
+		Popup<PermissionNeeded>("PermissionNeeded", perm =>
 		{
-			var push = Go("UnlockPushSong").AddComponent<UnlockPushSong>();
-			push.songName = Label(push.transform, "SongName");
-			Btn(push.transform, "Close", push, "Close");
-			return push.gameObject;
-		});
-		Host.RegisterPrefab("PermissionNeeded", () =>
-		{
-			var perm = Go("PermissionNeeded").AddComponent<PermissionNeeded>();
 			Label(perm.transform, "Text", "Allow access to your music files.");
 			Btn(perm.transform, "OK", perm, "OK");
-			Btn(perm.transform, "Close", perm, "Close");
-			return perm.gameObject;
 		});
-		Host.RegisterPrefab("FileSelector", () =>
+		Popup<FileSelector>("FileSelector", files =>
 		{
 			// Inactive: SongList shows it once the permission is there.
-			var files = Go("FileSelector", null, false).AddComponent<FileSelector>();
+			files.gameObject.SetActive(false);
 			files.rowTemplate = Add<Button>(Go("Files", files.transform).transform, "File", false).gameObject;
 			Label(files.rowTemplate.transform, "Text");
-			Btn(files.transform, "Close", files, "Close");
-			return files.gameObject;
 		});
 	}
 }
