@@ -1,9 +1,11 @@
 // The host's part that Unity's editor and scene files do for this game: builds the kept singletons,
-// the "Home" and "GamePlay" scenes and the popup prefabs in code, with the fields and child names
-// the scripts use, and wires every button to its handler (a persistent call, as a scene would).
+// the "Home", "GamePlay" and "Notifications" scenes and the popup prefabs in code, with the fields and
+// child names the scripts use, and wires every button to its handler (a persistent call, as a scene
+// would). EndRun stands in for the ball-and-tiles play, which is not in this code.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UTNotifications;
 
 public static class Scenes
 {
@@ -57,6 +59,7 @@ public static class Scenes
 		});
 		Host.RegisterScene("Home", Home);
 		Host.RegisterScene("GamePlay", GamePlay);
+		Host.RegisterScene("Notifications", Notifications);
 		Prefabs();
 	}
 
@@ -92,7 +95,9 @@ public static class Scenes
 		home.contentTabs = new[] { songs.gameObject, balls.gameObject, Label(tabs, "Achievements", "Achievements", false).gameObject, Label(tabs, "Settings", "Settings", false).gameObject };
 
 		// Song list: the row templates and upload buttons sit in the scroll view's content.
-		var content = Go("Content", Add<ScrollRect>(songs.transform, "ScrollView").transform).GetComponent<RectTransform>();
+		var scroll = Add<ScrollRect>(songs.transform, "ScrollView");
+		var content = scroll.content = Go("Content", scroll.transform).GetComponent<RectTransform>();
+		Host.Wire(scroll.onValueChanged, songs, "ScrollChange");
 		songs.container = content;
 		songs.upButton = Btn(songs.transform, "Up", songs, "ScrollToTop").gameObject;
 		songs.upButton.SetActive(false);
@@ -222,6 +227,33 @@ public static class Scenes
 		ui.gameover = res.gameObject;
 	}
 
+	/// <summary>What the play would do at a run's end: its outcome, then the continue screen (failed) or the results screen.</summary>
+	public static void EndRun(int score, int diamond, int stars, bool failed)
+	{
+		var c = GameController.controller;
+		(c.score, c.diamond, c.stars) = (score, diamond, stars);
+		Ball.b.endlessMode = failed ? 0 : 1;
+		UIController.ui.gameui.SetActive(false);
+		(failed ? UIController.ui.continueui : UIController.ui.gameover).SetActive(true);
+	}
+
+	/// <summary>The notification sample: "More" opens a menu that turns "Notify" off and on; "Notify" schedules a notification.</summary>
+	static void Notifications()
+	{
+		var panel = Go("Panel", Go("Canvas").AddComponent<Canvas>().transform).transform;
+		var more = Add<MoreButton>(panel, "More");
+		var notify = Add<Button>(panel, "Notify");
+		notify.gameObject.AddComponent<ButtonHelper>();
+		Label(notify.transform, "Text", "Notify");
+		notify.onClick.AddListener(() => Manager.Instance.ScheduleNotification(10, "Notify", "A local notification", 1));
+		more.PopupPrefab = Resources.Load<GameObject>("Popup");
+		more.MenuItems = new[]
+		{
+			new MoreButton.PopupMenuItem("Disable Notify", () => notify.interactable = false),
+			new MoreButton.PopupMenuItem("Enable Notify", () => notify.interactable = true),
+		};
+	}
+
 	/// <summary>Registers a popup prefab: its root holds the popup's script, then fill adds its parts, then its closing button.</summary>
 	static void Popup<T>(string name, System.Action<T> fill, string close = "Close") where T : MonoBehaviour
 	{
@@ -236,6 +268,13 @@ public static class Scenes
 
 	static void Prefabs()
 	{
+		Host.RegisterPrefab("Popup", () =>
+		{
+			var popup = Go("Popup").AddComponent<UTNotifications.Popup>();
+			popup.itemTemplate = Add<Button>(popup.transform, "Item", false);
+			Label(popup.itemTemplate.transform, "Text");
+			return popup.gameObject;
+		});
 		Popup<Shop>("Shop", shop =>
 		{
 			shop.needMoreText = Label(shop.transform, "NeedMore", "", false);

@@ -28,7 +28,7 @@ public static class RemoteCfg
 		{ Key.Diamond_StarBonus, "5" },
 		{ Key.X2Diamond_Condition, "10" },
 		{ Key.X2Diamond_Popup, "false" },
-		{ Key.LuckySpin_Enable, "true" },
+		{ Key.LuckySpin_Enable, "false" },
 		{ Key.LuckySpin_Alway3Stars, "false" },
 		{ Key.VideoDiamondAtHome_Enable, "true" },
 		{ Key.FreeAddSong_Enable, "true" }

@@ -13,13 +13,13 @@ public class ContinueTests
 		Play.Game();
 		var c = GameController.controller;
 		CoreData.SetBestScore(80, CoreData.instance.GetCurrentSong().path);
-		Play.EndRun(30, 0, 0, true);
+		Scenes.EndRun(30, 0, 0, true);
 		Assert.Equal(("-10", "3"), (Play.Text("Continue/Diamond/Price").text, Play.Text("Continue/CountDown").text));
 		Assert.Contains(" 50 ", Play.Text("Continue/Text").text);
 		Play.Click(D);
 		Assert.Equal((1, 90), (c.replayCount, CoreData.instance.GetDiamonds()));
 		Assert.True(UIController.ui.gameui.activeSelf && !UIController.ui.continueui.activeSelf);
-		Play.EndRun(90, 0, 0, true);
+		Scenes.EndRun(90, 0, 0, true);
 		Assert.Equal("-20", Play.Text("Continue/Diamond/Price").text);
 		Assert.Equal(LocalizationManager.instance.GetLocalizedValue("CONTINUE_TEXT"), Play.Text("Continue/Text").text);
 		Play.Click(V);
@@ -86,7 +86,7 @@ public class ContinueTests
 		Play.Game();
 		var (ui, res, c) = (UIController.ui.continueui, UIController.ui.gameover, GameController.controller);
 		CoreData.instance.SetDiamonds(0);
-		Play.EndRun(0, 0, 0, true);
+		Scenes.EndRun(0, 0, 0, true);
 		Play.Click(D);
 		Assert.True(Shop.instance.IsNeedMore());
 		Host.Run(4);

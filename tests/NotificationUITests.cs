@@ -4,63 +4,41 @@ using UTNotifications;
 using Xunit;
 public class NotificationUITests
 {
-	static T Add<T>(string n, Transform p, bool on = true) where T : Component
+	const string More = "Canvas/Panel/More", Item = "Canvas/Popup(Clone)/Item(Clone)";
+
+	static void Scene()
 	{
-		var g = new GameObject(n);
-		g.transform.SetParent(p, false);
-		g.SetActive(on);
-		return g.AddComponent<T>();
+		Play.Fresh();
+		Host.LoadScene("Notifications");
+		Host.Frame();
 	}
+
 	[Fact]
 	public void ButtonTextGreysWhileNotInteractable()
 	{
-		Play.Fresh();
-		Button b = null;
-		Text t = null;
-		Host.Build(() => { b = Add<Button>("B", null); t = Add<Text>("T", b.transform); b.gameObject.AddComponent<ButtonHelper>(); });
+		Scene();
+		var t = Play.Text("Panel/Notify/Text");
 		var c = t.color;
-		Host.Frame();
-		b.interactable = false;
-		Host.Frame();
-		Assert.Equal(b.GetComponent<ButtonHelper>().DisabledColor, t.color);
-		b.interactable = true;
-		Host.Frame();
+		Play.Click(More);
+		Play.Click(Item);
+		Assert.Equal((false, t.GetComponentInParent<ButtonHelper>().DisabledColor), (Play.Shown("Canvas/Panel/Notify"), t.color));
+		Play.Click(Item + "#2");
 		Assert.Equal(c, t.color);
 	}
+
 	[Fact]
-	public void MoreButtonTogglesPopupWithItems()
+	public void MoreButtonTogglesPopupWithItemsAndNotifySchedules()
 	{
-		Play.Fresh();
-		var prefab = Host.RegisterPrefab("Popup", () =>
-		{
-			var p = Add<Popup>("Popup", null);
-			p.itemTemplate = Add<Button>("Item", p.transform, false);
-			Add<Text>("Label", p.itemTemplate.transform);
-			return p.gameObject;
-		});
-		string ran = "";
-		Canvas canvas = null;
-		Host.Build(() =>
-		{
-			canvas = Add<Canvas>("Canvas", null);
-			var m = Add<MoreButton>("More", Add<Image>("Panel", canvas.transform).transform);
-			m.gameObject.AddComponent<Button>();
-			m.PopupPrefab = prefab;
-			m.MenuItems = new[] { new MoreButton.PopupMenuItem("A", () => ran += "A"), new MoreButton.PopupMenuItem("B", () => ran += "B") };
-		});
-		Host.Frame();
-		var more = MoreButton.FindInstance();
-		Assert.Equal("More", more.name);
-		Host.Click(more.GetComponent<Button>());
-		var popup = canvas.transform.Find("Popup(Clone)");
+		Scene();
+		Assert.Equal("More", MoreButton.FindInstance().name);
+		Play.Click(More);
+		var popup = GameObject.FindObjectOfType<Canvas>().transform.Find("Popup(Clone)");
 		Assert.Equal(3, popup.childCount);
-		var item = popup.GetChild(2);
-		Assert.True(item.gameObject.activeSelf);
-		Assert.Equal("AB", popup.GetChild(1).GetComponentInChildren<Text>().text + item.GetComponentInChildren<Text>().text);
-		Host.Click(item.GetComponent<Button>());
-		Assert.Equal("B", ran);
-		Host.Click(more.GetComponent<Button>());
+		Assert.Equal("Disable Notify|Enable Notify", popup.GetChild(1).GetComponentInChildren<Text>().text + "|" + popup.GetChild(2).GetComponentInChildren<Text>().text);
+		Play.Click(More);
 		Assert.True(popup == null);
 		Assert.Empty(Host.All<Popup>());
+		Play.Click("Canvas/Panel/Notify");
+		Assert.Equal("Notify", Assert.Single(Manager.Instance.scheduled).title);
 	}
 }

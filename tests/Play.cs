@@ -43,15 +43,6 @@ static class Play
 		Host.Frame();
 	}
 
-	/// <summary>What the ball-and-tiles play would do at a run's end: its outcome, then the continue or results screen.</summary>
-	public static void EndRun(int score, int diamond, int stars, bool failed)
-	{
-		var c = GameController.controller;
-		(c.score, c.diamond, c.stars) = (score, diamond, stars);
-		UIController.ui.gameui.SetActive(false);
-		(failed ? UIController.ui.continueui : UIController.ui.gameover).SetActive(true);
-	}
-
 	public static bool Shown(string path) => Program.Buttons().ContainsKey(path);
 
 	public static void Click(string path)

@@ -18,7 +18,7 @@ public class ResultsTests
 			Random.InitState(s);
 			if (Random.Range(0, 10) > 6 == song) { Random.InitState(s); break; }
 		}
-		Play.EndRun(score, diamond, stars, false);
+		Scenes.EndRun(score, diamond, stars, false);
 	}
 
 	[Fact]
@@ -27,7 +27,7 @@ public class ResultsTests
 		Play.Game();
 		var c = GameController.controller;
 		(c.perfectCountMax, c.replayCount) = (12, 2);
-		Play.EndRun(300, 4, 1, false);
+		Scenes.EndRun(300, 4, 1, false);
 		Assert.Equal((104, 300, 1), (CoreData.instance.GetDiamonds(), CoreData.GetBestScore(Cur), CoreData.GetBestStars(Cur)));
 		Assert.Equal(("300", "--", CoreData.instance.GetCurrentSong().name), (Play.Text("Results/Best").text, Play.Text("Results/Rank/Text").text, Play.Text("Results/SongName").text));
 		Assert.Equal((12, 2, 0), (PlayerPrefs.GetInt("perfect_count"), PlayerPrefs.GetInt("revive"), c.replayCount));
@@ -38,7 +38,7 @@ public class ResultsTests
 		Assert.Equal(AchievementStatus.UNLOCK, CoreData.instance.achievementList.Find(a => a.type == AchievementType.SCORE_250).status);
 		Play.Click("Canvas/Results/BottomMenu/Replay");
 		Assert.True(UIController.ui.gameui.activeSelf && !UIController.ui.gameover.activeSelf);
-		Play.EndRun(10, 0, 0, false);
+		Scenes.EndRun(10, 0, 0, false);
 		Assert.Equal(1, PlayerPrefs.GetInt("retry"));
 	}
 
@@ -49,7 +49,7 @@ public class ResultsTests
 		CoreData.SetBestScore(50, Cur);
 		CoreData.SetBestStars(1, Cur);
 		Configuration.instance.isNoAds = true;
-		Play.EndRun(100, 6, 3, false);
+		Scenes.EndRun(100, 6, 3, false);
 		Host.Run(3);
 		Assert.Equal(("+32", 132, 3), (Play.Text("Results/DiamondBox/Count").text, CoreData.instance.GetDiamonds(), CoreData.GetBestStars(Cur)));
 	}
@@ -60,8 +60,12 @@ public class ResultsTests
 		Play.Game();
 		Host.RegisterPrefab("LuckySpin", () => new GameObject("LuckySpin"));
 		int Spins() => Host.All<Transform>().Count(t => t.name == "LuckySpin(Clone)");
+		Show(0, 10, 10, 3, true); // a seed whose coin flip would pick the lucky spin
+		Assert.True(Play.Shown("Canvas/Results/X2") && Spins() == 0);
+		RemoteCfg.values[RemoteCfg.Key.LuckySpin_Enable] = RemoteCfg.values[RemoteCfg.Key.LuckySpin_Alway3Stars] = "true";
 		Show(0, 10, 10, 3, false);
 		Assert.True(Play.Shown("Canvas/Results/X2") ^ Spins() == 1);
+		RemoteCfg.values[RemoteCfg.Key.LuckySpin_Alway3Stars] = "false";
 		Show(0, 10, 10, 3, false);
 		Assert.True(Play.Shown("Canvas/Results/X2") && Spins() <= 1 && !Play.Shown("Canvas/Results/UnlockBall"));
 		Play.Click("Canvas/Results/X2");
@@ -110,7 +114,7 @@ public class ResultsTests
 	public void ShareThenReplayStillRunsTheResultPass()
 	{
 		Play.Game();
-		Play.EndRun(100, 0, 1, false);
+		Scenes.EndRun(100, 0, 1, false);
 		Play.Click("Canvas/Results/BottomMenu/Share");
 		Assert.Null(NativeShare.lastShare);
 		Host.Run(1.2f);
@@ -118,7 +122,7 @@ public class ResultsTests
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(NativeShare.lastShare.file).Take(4));
 		Assert.EndsWith(Util.GetAppUrl(), NativeShare.lastShare.text);
 		Play.Click("Canvas/Results/BottomMenu/Replay");
-		Play.EndRun(200, 3, 0, false);
+		Scenes.EndRun(200, 3, 0, false);
 		Assert.Equal((200, "200", 108), (CoreData.GetBestScore(Cur), Play.Text("Results/Best").text, CoreData.instance.GetDiamonds()));
 	}
 }

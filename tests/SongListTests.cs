@@ -72,12 +72,10 @@ public class SongListTests
 		Host.Run(1.1f);
 		float y = Y(S.openedItem) - Y(S.items["song09"]);
 		Assert.Equal(y, S.container.anchoredPosition.y, 3);
-		S.ScrollChange();
 		Assert.True(S.upButton.activeSelf);
 		Assert.Equal(-50 - y, HomeManager.instance.videoDiamondButton.transform.localPosition.y, 3);
 		Play.Click("Canvas/Home/Tabs/Songs/Up");
 		Host.Run(0.4f);
-		S.ScrollChange();
 		Assert.Equal(0, S.container.anchoredPosition.y);
 		Assert.False(S.upButton.activeSelf);
 		Assert.Equal(-300, HomeManager.instance.videoDiamondButton.transform.localPosition.y);

@@ -56,6 +56,7 @@ public static class Host
 			foreach (var m in l) if (m.on && !m.started) { m.started = true; m.Call("Start"); }
 			foreach (var m in l) if (m.on && m.started) m.Call("Update");
 			RunCos(false);
+			foreach (var m in mbs.ToArray()) if (m.on && m.started) m.Call("LateUpdate");
 			foreach (var m in mbs.ToArray()) if (m.on && m is AudioSource a) a.Tick(frameTime);
 			RunCos(true);
 			if (pending != null) LoadScene(pending);

@@ -20,6 +20,12 @@ namespace UnityEngine.Events
 		}
 		internal UnityEvent Copy(Func<object, object> f) => new() { calls = calls.ConvertAll(c => ((Object)f(c.t), c.m, Array.ConvertAll(c.a, x => f(x)))) };
 	}
+
+	// An event with a value; its persistent calls take their own arguments (none for a handler such as SongList.ScrollChange).
+	public class UnityEvent<T0> : UnityEvent
+	{
+		public void Invoke(T0 arg0) => Invoke();
+	}
 }
 
 namespace UnityEngine.SceneManagement
@@ -69,5 +75,20 @@ namespace UnityEngine.UI
 		public UnityEvent onClick = new();
 	}
 
-	public class ScrollRect : MonoBehaviour { public void StopMovement() { } }
+	public class ScrollRect : MonoBehaviour
+	{
+		public RectTransform content;
+		public UnityEvent<Vector2> onValueChanged = new();
+		Vector2 prev;
+
+		public void StopMovement() { }
+
+		// As Unity, once in a frame in which the content moved; the value is the content's position (no viewport here).
+		void LateUpdate()
+		{
+			if (content == null || (content.anchoredPosition.x == prev.x && content.anchoredPosition.y == prev.y)) return;
+			prev = content.anchoredPosition;
+			onValueChanged.Invoke(prev);
+		}
+	}
 }

@@ -1,5 +1,6 @@
-// Stand-in for the UTNotifications plugin's Manager (the phone's local notifications): keeps the scheduled list.
+// Stand-in for the UTNotifications plugin's Manager (the phone's local notifications): keeps the scheduled list and logs each.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace UTNotifications
 {
@@ -13,6 +14,7 @@ namespace UTNotifications
         {
             CancelNotification(id);
             scheduled.Add((seconds, title, text, id));
+            Debug.Log("Notification " + id + " in " + seconds + " s: " + title + " | " + text);
         }
 
         public void CancelNotification(int id)
