@@ -8,8 +8,7 @@ public class ExampleTests
 	// Runs the start on the input and returns what it printed, split at each screen: [1] is the screen before any input.
 	static string[] Start(string input)
 	{
-		Play.Fresh();
-		Host.Reset();
+		Play.Fresh(false);
 		var (i, o, w) = (Console.In, Console.Out, new StringWriter());
 		Console.SetIn(new StringReader(input));
 		Console.SetOut(w);

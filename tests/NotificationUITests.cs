@@ -6,17 +6,10 @@ public class NotificationUITests
 {
 	const string More = "Canvas/Panel/More", Item = "Canvas/Popup(Clone)/Item(Clone)";
 
-	static void Scene()
-	{
-		Play.Fresh();
-		Host.LoadScene("Notifications");
-		Host.Frame();
-	}
-
 	[Fact]
 	public void ButtonTextGreysWhileNotInteractable()
 	{
-		Scene();
+		Play.Load("Notifications");
 		var t = Play.Text("Panel/Notify/Text");
 		var c = t.color;
 		Play.Click(More);
@@ -29,7 +22,7 @@ public class NotificationUITests
 	[Fact]
 	public void MoreButtonTogglesPopupWithItemsAndNotifySchedules()
 	{
-		Scene();
+		Play.Load("Notifications");
 		Assert.Equal("More", MoreButton.FindInstance().name);
 		Play.Click(More);
 		var popup = GameObject.FindObjectOfType<Canvas>().transform.Find("Popup(Clone)");

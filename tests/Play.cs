@@ -10,7 +10,8 @@ static class Play
 {
 	static readonly Dictionary<RemoteCfg.Key, string> defaults = new(RemoteCfg.values);
 
-	public static void Fresh()
+	/// <summary>A fresh engine stand-in and settings; with setup, the example's scenes too (the start sets them up itself).</summary>
+	public static void Fresh(bool setup = true)
 	{
 		Host.Reset();
 		RemoteCfg.values = new(defaults);
@@ -26,20 +27,18 @@ static class Play
 		UTNotifications.Manager.Instance.scheduled.Clear();
 		NativeShare.lastShare = null;
 		Random.InitState(1);
-		Scenes.Setup();
+		if (setup)
+			Scenes.Setup();
 	}
 
-	public static void Home()
-	{
-		Fresh();
-		Host.LoadScene("Home");
-		Host.Frame();
-	}
+	public static void Home() => Load("Home");
 
-	public static void Game()
+	public static void Game() => Load("GamePlay");
+
+	public static void Load(string scene)
 	{
 		Fresh();
-		Host.LoadScene("GamePlay");
+		Host.LoadScene(scene);
 		Host.Frame();
 	}
 
