@@ -306,6 +306,7 @@ public class GameCompletedUI : MonoBehaviour
 
         unlockSongDesc.text = LocalizationManager.instance.GetLocalizedValue("NEW_SONG_CAN_UNLOCK");
         var diamond = CoreData.instance.GetDiamonds();
+        nextSong = null;
         IEnumerator e = RemoteFilesData.instance.songList.Values.GetEnumerator();
         while (e.MoveNext())
         {

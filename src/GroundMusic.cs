@@ -11,7 +11,7 @@ public class GroundMusic : MonoBehaviour
     public void PlayMusic()
     {
         StopWaiting();
-        SuperpoweredSDK.instance.LoadMusic(Application.streamingAssetsPath + "/home.wav", true, true);
+        SuperpoweredSDK.instance.LoadMusic(Application.streamingAssetsPath + "/home.wav", false, true);
         waiting = StartCoroutine(PlayWhenReady());
     }
 

@@ -20,6 +20,7 @@ public class SuperpoweredSDK : MonoBehaviour
 	Coroutine coroutine;
 
 	float currVolume = 1.0f;
+	bool playingBeforePause = false;
 
 	public static int GetAndroiSDKInt(){
 		using (var version = new AndroidJavaClass ("android.os.Build$VERSION"))
@@ -62,7 +63,7 @@ public class SuperpoweredSDK : MonoBehaviour
 		musicLength = 0.0f;
 		if (!Configuration.instance.isSuperpowered) {
 			audioSource.loop = isLoop;
-			StartCoroutine (AudioClipLoadMusic (path));
+			StartCoroutine (AudioClipLoadMusic (path, isPlayAfterLoad));
 		} else {
 			musicPlay.CallStatic<string> ("onSuperpoweredLoadMusic", path, isPlayAfterLoad, isLoop);
 		}
@@ -250,11 +251,13 @@ public class SuperpoweredSDK : MonoBehaviour
 	{
 		if (musicPlay != null && Configuration.instance.isSuperpowered) {
 			if (pauseStatus) {
+				playingBeforePause = IsPlaying ();
 				musicPlay.CallStatic<string> ("onSuperpoweredPause");
 				musicPlay.CallStatic<string> ("onSuperpoweredBackground");
 			} else {
 				musicPlay.CallStatic<string> ("onSuperpoweredForeground");
-				musicPlay.CallStatic<string> ("onSuperpoweredPlay");
+				if (playingBeforePause)
+					musicPlay.CallStatic<string> ("onSuperpoweredPlay");
 			}
 		}
 	}
@@ -265,7 +268,7 @@ public class SuperpoweredSDK : MonoBehaviour
 		}
 	}
 
-	IEnumerator AudioClipLoadMusic(string path){
+	IEnumerator AudioClipLoadMusic(string path, bool isPlayAfterLoad){
 		path = "file://" + path;
 		WWW www = new WWW (path);
 		yield return www;
@@ -277,10 +280,13 @@ public class SuperpoweredSDK : MonoBehaviour
 			if (ac.loadState == AudioDataLoadState.Loaded) {
 				audioSource.clip = ac;
 				isReady = true;
+				if (isPlayAfterLoad)
+					audioSource.Play ();
 			} else {
 				isReady = false;
 			}
 		}
+		www.Dispose ();
 	}
 
 	IEnumerator _SmoothPause(float timer, bool resetPosition = true)
@@ -291,10 +297,9 @@ public class SuperpoweredSDK : MonoBehaviour
 		if (timer > 0) 
 		{
 			var t = 0f;
-			var delta = Time.unscaledDeltaTime / timer;
 			while (t < 1)
 			{
-				t += delta;
+				t += Time.unscaledDeltaTime / timer;
 				SetVolume (Mathf.Lerp (orignial, destination, t));
 				yield return null;
 			}
@@ -322,10 +327,9 @@ public class SuperpoweredSDK : MonoBehaviour
 		if (timer > 0 && destination > 0) 
 		{
 			var t = 0f;
-			var delta = Time.unscaledDeltaTime / timer;
 			while (t < 1)
 			{
-				t += delta;
+				t += Time.unscaledDeltaTime / timer;
 				SetVolume (Mathf.Lerp (orignial, destination, t));
 				yield return null;
 			}

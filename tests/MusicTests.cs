@@ -27,6 +27,10 @@ public class MusicTests
 		Assert.Equal(0.7f, M.GetPosition());
 		M.SetPosition(0.5f);
 		Assert.True(M.IsPlaying());
+		M.PauseMusic();
+		M.LoadMusic(Application.streamingAssetsPath + "/home.wav", true);
+		Host.Frame(2);
+		Assert.True(M.IsPlaying());
 		M.LoadMusic("/nowhere.wav");
 		Host.Frame(3);
 		Assert.False(M.IsReady());

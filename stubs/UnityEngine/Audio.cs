@@ -39,7 +39,7 @@ public class AudioSource : MonoBehaviour
 	}
 }
 
-public class WWW
+public class WWW : IDisposable
 {
 	public string url, error;
 	public byte[] bytes;
@@ -52,6 +52,8 @@ public class WWW
 		try { bytes = File.ReadAllBytes(url.StartsWith("file://") ? url.Substring(7) : url); }
 		catch (Exception e) { error = e.Message; }
 	}
+
+	public void Dispose() => bytes = null;
 
 	public AudioClip GetAudioClip()
 	{
