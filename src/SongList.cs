@@ -147,7 +147,7 @@ public class SongList : MonoBehaviour
         if(isXmasList == true)
         {
             //if is XmasList, than set the album item (upper one)
-            DelayUpdate(stAlbumItem, positionY);
+            PlaceItem(stAlbumItem, positionY);
             positionY += itemHeight;
         }
         else
@@ -155,7 +155,7 @@ public class SongList : MonoBehaviour
             stAlbumItem.SetActive(false);
         }
 
-        Dictionary<string, Item> sl = RemoteFilesData.instance.localSongList;
+        Dictionary<string, Item> songs = RemoteFilesData.instance.localSongList;
         // Imported-song rows are always rebuilt from scratch, unlike remote rows, which are reused
         // when their type is unchanged.
         foreach (GameObject item in localItems.Values)
@@ -167,42 +167,39 @@ public class SongList : MonoBehaviour
         // album row.
         ShowUploadButton();
 
-        foreach (Item item in sl.Values)
+        foreach (Item item in songs.Values)
         {
             SONGTYPE type = CoreData.GetSongType(item.path, item.type);
-            GameObject go = null;
-
-            //aways replace new item always
-            go = Instantiate(localItem);
+            GameObject go = Instantiate(localItem);
             go.GetComponent<SongItem>().SetSong(type, item);
             go.transform.SetParent(openedItem.transform.parent, false);
             //show window and set window position
-            DelayUpdate(go, positionY);
+            PlaceItem(go, positionY);
             localItems[item.path] = go;
             positionY += itemHeight;
         }
 
         // show all song and calculation position y
-        sl = RemoteFilesData.instance.songList;
+        songs = RemoteFilesData.instance.songList;
         bool schedulePush = false;
-        string push = PlayerPrefs.GetString("first_open_time");
+        string firstOpenTime = PlayerPrefs.GetString("first_open_time");
         string appName = Application.productName;
         string message = LocalizationManager.instance.GetLocalizedValue("PUSH_5");
         bool scheduleNotification = false;
 
         // First launch: record the time and book reminder 5 for PushNewSongDate days ahead; for
         // example 2.5 gives 1*24*3600*2.5 = 216000 seconds.
-        if (String.IsNullOrEmpty(push))
+        if (String.IsNullOrEmpty(firstOpenTime))
         {
             PlayerPrefs.SetString("first_open_time", DateTime.Now.ToString());
             Manager.Instance.ScheduleNotification((int)(1 * 24 * 3600 * RemoteCfg.GetFloat(RemoteCfg.Key.PushNewSongDate)), appName, message, 5);
         }
-        else if (DateTime.Parse(push) < DateTime.Now.AddHours(-1 * 24 * RemoteCfg.GetFloat(RemoteCfg.Key.PushNewSongDate)))
+        else if (DateTime.Parse(firstOpenTime) < DateTime.Now.AddHours(-1 * 24 * RemoteCfg.GetFloat(RemoteCfg.Key.PushNewSongDate)))
         {
             schedulePush = true;
             scheduleNotification = true;
         }
-        foreach (Item item in sl.Values)
+        foreach (Item item in songs.Values)
         {
             SONGTYPE type = CoreData.GetSongType(item.path, item.type);
             // HIDE songs are listed only when one is turned into a push song; at most one per
@@ -282,7 +279,7 @@ public class SongList : MonoBehaviour
             }
             go.GetComponent<SongItem>().SetSong(type, item);
             go.transform.SetParent(openedItem.transform.parent, false);
-            DelayUpdate(go, positionY);
+            PlaceItem(go, positionY);
             items[item.path] = go;
             positionY += itemHeight;
         }
@@ -296,7 +293,7 @@ public class SongList : MonoBehaviour
     /// Converts a list offset to a position under startY; with active false it only moves the item,
     /// leaving visibility to the caller.
     /// </summary>
-    private void DelayUpdate(GameObject item, float y, bool active = true)
+    private void PlaceItem(GameObject item, float y, bool active = true)
     {
         if (item != null) {
             if (active) {
@@ -310,8 +307,8 @@ public class SongList : MonoBehaviour
 
     private void ShowUploadButton()
     {
-        DelayUpdate (button1, positionY, false);
-        DelayUpdate (button2, positionY, false);
+        PlaceItem (button1, positionY, false);
+        PlaceItem (button2, positionY, false);
 
 		// Button1 shows while fewer than freeAdding imports exist and free adding is on. Button2
 		// shows while the count is below freeAdding plus the video allowance, or when diamonds are
@@ -326,7 +323,7 @@ public class SongList : MonoBehaviour
 			button3.SetActive(false);
 		} else {
 			// Only button3 is moved here; button1 and button2 were already moved above.
-			DelayUpdate (button3, positionY, false);
+			PlaceItem (button3, positionY, false);
 			button1.SetActive(false);
 			button2.SetActive(false);
 			button3.SetActive(true);
