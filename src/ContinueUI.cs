@@ -85,13 +85,13 @@ public class ContinueUI : MonoBehaviour
         // Fallback of 50 used when Reborn_Price is absent. The array is indexed by replayCount and
         // its last entry repeats. For example, "10,20,40" with replayCount 5 gives 40.
         continuePrice = 50;
-        int[] num = RemoteCfg.GetIntArray(RemoteCfg.Key.Reborn_Price, ',');
-        if (num != null)
+        int[] prices = RemoteCfg.GetIntArray(RemoteCfg.Key.Reborn_Price, ',');
+        if (prices != null)
         {
-            if (num.Length > GameController.controller.replayCount)
-                continuePrice = num[GameController.controller.replayCount];
+            if (prices.Length > GameController.controller.replayCount)
+                continuePrice = prices[GameController.controller.replayCount];
             else
-                continuePrice = num[num.Length - 1];
+                continuePrice = prices[prices.Length - 1];
         }
 
         priceText.text = "-" + continuePrice.ToString();
@@ -159,13 +159,13 @@ public class ContinueUI : MonoBehaviour
         ie = CountDown(3);
         StartCoroutine(ie);
 
-        int cscore = CoreData.GetBestScore(CoreData.instance.GetCurrentSong().path);
-        if (cscore > GameController.controller.score)
+        int bestScore = CoreData.GetBestScore(CoreData.instance.GetCurrentSong().path);
+        if (bestScore > GameController.controller.score)
         {
             // Points still needed to beat the best score for this song.
-            int k = (int)(cscore - GameController.controller.score);
+            int needed = bestScore - GameController.controller.score;
 
-            continueText.text = LocalizationManager.instance.GetLocalizedValue("NEED_MORE_SCORE").Replace("{0}", "<size=42><color='#00E031'> " + k + " </color></size>");
+            continueText.text = LocalizationManager.instance.GetLocalizedValue("NEED_MORE_SCORE").Replace("{0}", "<size=42><color='#00E031'> " + needed + " </color></size>");
         }
         else
         {

@@ -67,7 +67,7 @@ public class GameCompletedUI : MonoBehaviour
             GameController.controller.ToggleOverlay(false);
             AnalyticHelper.instance.SetCurrentLocation(LOCATION_NAME.RESULT_GAME);
             var bottomMenu = transform.Find("BottomMenu").GetComponent<RectTransform>();
-            if (AdsManager.instance.IsBannerAvaliable())
+            if (AdsManager.instance.IsBannerAvailable())
             {
                 bottomMenu.anchoredPosition = new Vector2(0f, 140f);
             }
@@ -93,7 +93,6 @@ public class GameCompletedUI : MonoBehaviour
             }
 
             highestScore = CoreData.GetBestScore(current.path);
-            var oldStar = CoreData.GetBestStars(current.path);
 
             scoreUpdate = 0;
             diamondUpdate = 0;
@@ -166,7 +165,7 @@ public class GameCompletedUI : MonoBehaviour
 
             // The lucky spin needs three stars this run. It also needs the remote switch, plus
             // either a first-time third star or the always-on flag.
-            var useLuckySpin = stars == 3 && (RemoteCfg.GetBool(RemoteCfg.Key.LuckySpin_Alway3Stars) || oldStar < 3)
+            var useLuckySpin = stars == 3 && (RemoteCfg.GetBool(RemoteCfg.Key.LuckySpin_Alway3Stars) || oldStars < 3)
                                 && RemoteCfg.GetBool(RemoteCfg.Key.LuckySpin_Enable);
             x2DiamondAvailable = GameController.controller.diamond >= RemoteCfg.GetInt(RemoteCfg.Key.X2Diamond_Condition);
             // At most one of lucky spin and x2 diamonds is offered. When both qualify, a coin flip
@@ -307,10 +306,10 @@ public class GameCompletedUI : MonoBehaviour
         unlockSongDesc.text = LocalizationManager.instance.GetLocalizedValue("NEW_SONG_CAN_UNLOCK");
         var diamond = CoreData.instance.GetDiamonds();
         nextSong = null;
-        IEnumerator e = RemoteFilesData.instance.songList.Values.GetEnumerator();
+        var e = RemoteFilesData.instance.songList.Values.GetEnumerator();
         while (e.MoveNext())
         {
-            Item item = (Item)e.Current;
+            Item item = e.Current;
 
             var type = CoreData.GetSongType(item.path, item.type);
             if ((type == SONGTYPE.LOCK && item.diamonds <= diamond) || type == SONGTYPE.UNLOCKED)
@@ -553,8 +552,7 @@ public class GameCompletedUI : MonoBehaviour
 
     void MakeCameraEffect()
     {
-        Vector3 camp0 = new Vector3(0.1f, 0.1f, 0);
-        iTween.ShakePosition(gameObject, camp0, 0.1f);
+        iTween.ShakePosition(gameObject, new Vector3(0.1f, 0.1f, 0), 0.1f);
     }
 
     public void NextSong_Click()
