@@ -22,7 +22,7 @@ public class SuperpoweredSDK : MonoBehaviour
 	float currVolume = 1.0f;
 	bool playingBeforePause = false;
 
-	public static int GetAndroiSDKInt(){
+	public static int GetAndroidSDKInt(){
 		using (var version = new AndroidJavaClass ("android.os.Build$VERSION"))
 		{
 			return version.GetStatic<int>("SDK_INT");
@@ -291,7 +291,7 @@ public class SuperpoweredSDK : MonoBehaviour
 
 	IEnumerator _SmoothPause(float timer, bool resetPosition = true)
 	{
-		float orignial = GetVolume ();
+		float original = GetVolume ();
 		float destination = 0;
 
 		if (timer > 0) 
@@ -300,7 +300,7 @@ public class SuperpoweredSDK : MonoBehaviour
 			while (t < 1)
 			{
 				t += Time.unscaledDeltaTime / timer;
-				SetVolume (Mathf.Lerp (orignial, destination, t));
+				SetVolume (Mathf.Lerp (original, destination, t));
 				yield return null;
 			}
 		}
@@ -317,7 +317,7 @@ public class SuperpoweredSDK : MonoBehaviour
 	{
 		PlayMusic ();
 
-		float orignial = 0;
+		float original = 0;
 		float destination = GetVolume ();
 		if (Mathf.Approximately (destination, 0))
 		{
@@ -330,7 +330,7 @@ public class SuperpoweredSDK : MonoBehaviour
 			while (t < 1)
 			{
 				t += Time.unscaledDeltaTime / timer;
-				SetVolume (Mathf.Lerp (orignial, destination, t));
+				SetVolume (Mathf.Lerp (original, destination, t));
 				yield return null;
 			}
 		}
@@ -340,17 +340,11 @@ public class SuperpoweredSDK : MonoBehaviour
 
 	public static string GetStreamingPath()
 	{
-		string playpath = Application.streamingAssetsPath + "/";
-		playpath = "jar:file://" + Application.dataPath + "!/assets/";
-
-		return playpath; 
+		return "jar:file://" + Application.dataPath + "!/assets/";
 	}
 
 	public static string GetPersistentPath()
 	{
-		string persistentPath = Application.persistentDataPath + "/";
-		persistentPath = Application.persistentDataPath + "/";
-
-		return persistentPath;
+		return Application.persistentDataPath + "/";
 	}
 }

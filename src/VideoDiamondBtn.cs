@@ -28,7 +28,7 @@ public class VideoDiamondBtn : MonoBehaviour
         if (type == Type.DEFAULT) {
 			diamondBonusText.text = "+" + Configuration.instance.diamondsVideoBonus.ToString ();
 		} else {
-			diamondBonusText.text = LocalizationManager.instance.GetLocalizedValue ("X_DIAMONDS").Replace ("10", Configuration.instance.diamondsVideoBonus.ToString ());
+			diamondBonusText.text = text.Replace ("10", Configuration.instance.diamondsVideoBonus.ToString ());
 		}
 	}
 
