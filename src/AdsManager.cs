@@ -61,7 +61,7 @@ public class AdsManager : MonoBehaviour
         AdNetwork.ShowInterstitial();
     }
 
-    public bool IsBannerAvaliable()
+    public bool IsBannerAvailable()
     {
         return AdNetwork.bannerShown;
     }

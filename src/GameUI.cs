@@ -14,7 +14,7 @@ public class GameUI : MonoBehaviour {
         AnalyticHelper.instance.SetCurrentLocation(LOCATION_NAME.PREPARE_GAME);
 
         var bar = transform.Find("bar").GetComponent<RectTransform>();
-        if (AdsManager.instance.IsBannerAvaliable())
+        if (AdsManager.instance.IsBannerAvailable())
         {
             bar.anchoredPosition = new Vector2(0f, 240f);
         }

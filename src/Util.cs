@@ -67,7 +67,7 @@ public static class Util
 	// Lifts the content by 40 (as GameUI lifts its bar) while a banner shows.
 	public static void UpdateBannerContent(Transform t)
 	{
-		if (AdsManager.instance.IsBannerAvaliable())
+		if (AdsManager.instance.IsBannerAvailable())
 			t.localPosition = SetPositionY(t.localPosition, t.localPosition.y + 40f);
 	}
 }
